@@ -1,0 +1,45 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using QuaviRex.Properties;
+using System.IO;
+
+namespace QuaviRex
+{
+    public partial class Option : Window
+    {
+        /// <summary>
+        /// Only the OK button sets this; Cancel or closing the window leaves it false.
+        /// </summary>
+        public bool boolResultOK;
+
+        public Option()
+        {
+            InitializeComponent();
+
+            // Logo is a System.Drawing image, so it is encoded to PNG in memory and decoded as a
+            // WPF BitmapSource.
+            var BitmapImage = Properties.Resources.Logo;
+            MemoryStream MyStream = new MemoryStream();
+            BitmapImage.Save(MyStream, System.Drawing.Imaging.ImageFormat.Png);
+
+            BitmapDecoder bmd = new PngBitmapDecoder(MyStream, BitmapCreateOptions.None, BitmapCacheOption.Default);
+
+            BitmapSource BMS = bmd.Frames[0];
+            this.logo.Source = BMS;
+        }
+
+        private void btnOk_Click(object sender, RoutedEventArgs e)
+        {
+            boolResultOK = true;
+            this.Close();
+        }
+
+        private void CloseCommandExecuted(object sender, ExecutedRoutedEventArgs e)
+        {
+            this.Close();
+        }
+    }
+}
