@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace QuaviRex
+{
+    public partial class App : Application
+    {
+    }
+}
