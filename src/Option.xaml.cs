@@ -19,11 +19,12 @@ namespace QuaviRex
         {
             InitializeComponent();
 
-            // Logo is a System.Drawing image, so it is encoded to PNG in memory and decoded as a
-            // WPF BitmapSource.
+            // Logo is a System.Drawing image, so it is encoded to PNG in memory, rewound and
+            // decoded as a WPF BitmapSource.
             var BitmapImage = Properties.Resources.Logo;
             MemoryStream MyStream = new MemoryStream();
             BitmapImage.Save(MyStream, System.Drawing.Imaging.ImageFormat.Png);
+            MyStream.Position = 0;
 
             BitmapDecoder bmd = new PngBitmapDecoder(MyStream, BitmapCreateOptions.None, BitmapCacheOption.Default);
 

@@ -679,10 +679,12 @@ namespace QuaviRex
                 Height = (int)(Height + ChangePoint.Y);
                 if (Top < 0)
                 {
+                    Height = (int)(Height + Top);
                     Top = 0;
                 }
                 if (Left < 0)
                 {
+                    Width = (int)(Width + Left);
                     Left = 0;
                 }
             }
@@ -701,6 +703,7 @@ namespace QuaviRex
                 Height = (int)ChangePoint.Y;
                 if (Left < 0)
                 {
+                    Width = (int)(Width + Left);
                     Left = 0;
                 }
             }
