@@ -157,7 +157,7 @@ namespace QuaviRex
                 Settings.Default.Save();
                 CompositionTarget.Rendering += CompositionTarget_Rendering;
             }
-            catch (Exception exy)
+            catch (Exception ex)
             {
                 // The error text stays visible, and play, food and options all check it, so they
                 // do nothing. If the error is thrown before the Rendering handler is hooked up,
@@ -166,7 +166,7 @@ namespace QuaviRex
                 txtError.Text = Properties.Resources.initError;
                 Pause.Visibility = Visibility.Visible;
                 Play.Visibility = Visibility.Hidden;
-                MessageBox.Show(exy.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         private unsafe void CompositionTarget_Rendering(object sender, EventArgs e)
@@ -400,15 +400,15 @@ namespace QuaviRex
             //ポーズ中か、エラー状態の時、無視
             if (txtError.Visibility != Visibility.Visible && !Settings.Default.Pause)
             {
-                // The count is read before Add, so Life(capacity) is the entry that Add just made.
+                // The count is read before Add, so Life(foodCount) is the entry that Add just made.
                 // Food is capped at 10 entries of model 5 and spawns 3 units along LatitudeUp
                 // above the camera's look-at point.
-                int capacity = mPlanet.ALife.Model(5).LifeCount;
+                int foodCount = mPlanet.ALife.Model(5).LifeCount;
                 //10未満なら追加 10以上は邪魔過ぎでしょ
-                if (capacity < 10)
+                if (foodCount < 10)
                 {
                     mPlanet.ALife.Model(5).Add(-1);
-                    mPlanet.ALife.Model(5).Life(capacity).CreateLife(mPlanet.CameraLookAt + mPlanet.LatitudeUp * 3f, false);
+                    mPlanet.ALife.Model(5).Life(foodCount).CreateLife(mPlanet.CameraLookAt + mPlanet.LatitudeUp * 3f, false);
                 }
             }
         }
@@ -721,49 +721,49 @@ namespace QuaviRex
         //リサイズのポイント計算
         private Point WindowSizeGrow(MouseEventArgs e, CornerWay Way)
         {
-            float Width;
-            float Height;
+            float ScreenWidth;
+            float ScreenHeight;
 
-            Width = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
-            Height = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
+            ScreenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+            ScreenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 
-            Point NowSurfacePoint = this.PointToScreen(e.GetPosition(this));
+            Point NowScreenPoint = this.PointToScreen(e.GetPosition(this));
             Vector ChangePointVector;
             switch (Way)
             {
                 default:
-                    ChangePointVector = Point.Subtract(NowSurfacePoint, mMousePoint);
+                    ChangePointVector = Point.Subtract(NowScreenPoint, mMousePoint);
                     break;
                 case CornerWay.LeftUp:
-                    ChangePointVector = Point.Subtract(mMousePoint, NowSurfacePoint);
+                    ChangePointVector = Point.Subtract(mMousePoint, NowScreenPoint);
                     break;
                 case CornerWay.LeftDown:
-                    ChangePointVector = new Vector(mMousePoint.X - NowSurfacePoint.X, NowSurfacePoint.Y - mMousePoint.Y);
+                    ChangePointVector = new Vector(mMousePoint.X - NowScreenPoint.X, NowScreenPoint.Y - mMousePoint.Y);
                     break;
                 case CornerWay.RightUp:
-                    ChangePointVector = new Vector(NowSurfacePoint.X - mMousePoint.X, mMousePoint.Y - NowSurfacePoint.Y);
+                    ChangePointVector = new Vector(NowScreenPoint.X - mMousePoint.X, mMousePoint.Y - NowScreenPoint.Y);
                     break;
             }
 
-            Point ChangePoint = new Point(this.Width + ChangePointVector.X, this.Height + ChangePointVector.Y);
-            if (ChangePoint.X > Width)
+            Point NewSize = new Point(this.Width + ChangePointVector.X, this.Height + ChangePointVector.Y);
+            if (NewSize.X > ScreenWidth)
             {
-                ChangePoint.X = Width;
+                NewSize.X = ScreenWidth;
             }
-            if (ChangePoint.Y > Height)
+            if (NewSize.Y > ScreenHeight)
             {
-                ChangePoint.Y = Height;
+                NewSize.Y = ScreenHeight;
             }
-            if (ChangePoint.X < 150)
+            if (NewSize.X < 150)
             {
-                ChangePoint.X = 150;
+                NewSize.X = 150;
             }
-            if (ChangePoint.Y < 150)
+            if (NewSize.Y < 150)
             {
-                ChangePoint.Y = 150;
+                NewSize.Y = 150;
             }
-            mMousePoint = NowSurfacePoint;
-            return ChangePoint;
+            mMousePoint = NowScreenPoint;
+            return NewSize;
         }
         private void CornerVisibility()
         {
