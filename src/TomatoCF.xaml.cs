@@ -177,7 +177,7 @@ namespace QuaviRex
             if (d3dimg.IsFrontBufferAvailable && _lastRender != renderArgs.RenderingTime)
             {
                 mPlanet.CheckSurface();
-                if ((Surface)(mPlanet.WPFDx.DXSurface) != null)
+                if (mPlanet.WPFDx.DXSurface != null)
                 {
                     if (txtError.Visibility == Visibility.Visible)
                     {
@@ -185,7 +185,7 @@ namespace QuaviRex
                     }
 
                     //前回更新時からの経過時間
-                    float StepTime = (float)(renderArgs.RenderingTime.Ticks - _lastRender.Ticks) / 10000000;
+                    float StepTime = (float)(renderArgs.RenderingTime.Ticks - _lastRender.Ticks) / TimeSpan.TicksPerSecond;
                     // A frame is drawn only after more than 1/25 s has passed (about 25 frames a
                     // second at most). _lastRender advances only inside this branch, so skipped
                     // callbacks add up into the next step instead of being lost.
@@ -238,7 +238,7 @@ namespace QuaviRex
             {
                 // While the front buffer is lost, the surface is attached again once the device
                 // check passes, so the image can come back when the buffer returns.
-                if (mPlanet.WPFDx.CheckDeviceStateEx() && (Surface)(mPlanet.WPFDx.DXSurface) != null)
+                if (mPlanet.WPFDx.CheckDeviceStateEx() && mPlanet.WPFDx.DXSurface != null)
                 {
                     d3dimg.Lock();
                     d3dimg.SetBackBuffer(D3DResourceType.IDirect3DSurface9, new IntPtr(mPlanet.WPFDx.DXSurface.UnmanagedComPointer));
