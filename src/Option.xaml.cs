@@ -21,15 +21,14 @@ namespace QuaviRex
 
             // Logo is a System.Drawing image, so it is encoded to PNG in memory, rewound and
             // decoded as a WPF BitmapSource.
-            var BitmapImage = Properties.Resources.Logo;
+            var LogoBitmap = Properties.Resources.Logo;
             MemoryStream MyStream = new MemoryStream();
-            BitmapImage.Save(MyStream, System.Drawing.Imaging.ImageFormat.Png);
+            LogoBitmap.Save(MyStream, System.Drawing.Imaging.ImageFormat.Png);
             MyStream.Position = 0;
 
             BitmapDecoder bmd = new PngBitmapDecoder(MyStream, BitmapCreateOptions.None, BitmapCacheOption.Default);
 
-            BitmapSource BMS = bmd.Frames[0];
-            this.logo.Source = BMS;
+            this.logo.Source = bmd.Frames[0];
         }
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
